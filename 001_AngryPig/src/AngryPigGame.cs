@@ -12,15 +12,12 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using FarseerPhysics.Factories;
 using FarseerPhysics.Dynamics;
-using FarseerPhysics.Collision.Shapes;
 using FarseerPhysics.Dynamics.Contacts;
-using FarseerPhysics.Controllers;
 using AngryPig.Data;
 
 namespace AngryPig

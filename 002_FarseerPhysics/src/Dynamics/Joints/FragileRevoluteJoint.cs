@@ -1,4 +1,3 @@
-using FarseerPhysics.Common;
 using Microsoft.Xna.Framework;
 
 namespace FarseerPhysics.Dynamics.Joints
