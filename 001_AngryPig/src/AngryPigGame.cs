@@ -111,7 +111,7 @@ namespace AngryPig
                 && pig.BodyType == BodyType.Static)
             {
                 // While the button is held, the pig follows the cursor but stays on a ring 10 to
-                // 60 pixels from the launch point.
+                // 60 pixels from the launch point, or on it when the cursor is exactly there.
                 pig.Position = ClampPosition(new Vector2((float)mouseState.X,(float)mouseState.Y)) * ViewToPhysics;
             }
             // Detects the release edge by comparing with last frame's state, which is why
@@ -173,7 +173,10 @@ namespace AngryPig
         {
             Vector2 v = PivitPoint - position;
             // Rescales the offset into the 10 to 60 pixel range: a cursor at (0,385) is 70 away,
-            // so scale is 60/70 and the result is (10,385).
+            // so scale is 60/70 and the result is (10,385). A zero offset has no direction and
+            // stays on the launch point.
+            if (v == Vector2.Zero)
+                return PivitPoint;
             float scale = MathHelper.Clamp(v.Length(), 10f, 60f) / v.Length();
             v.X *= scale;
             v.Y *= scale;

@@ -73,18 +73,20 @@ namespace AngryPig.Tests
         public void DragKeepsThePigOnTheRing()
         {
             var game = new AngryPigGame();
-            Vector2 far = Vector2.Zero, near = Vector2.Zero;
+            Vector2 far = Vector2.Zero, near = Vector2.Zero, onPoint = Vector2.Zero;
             Run(game, frame =>
             {
                 if (frame == 5) Drag(game, new Vector2(0f, 385f));
                 if (frame == 10) { far = PigInView(game); Xdotool("mousemove_relative 65 0"); }
-                if (frame == 15) near = PigInView(game);
-                return frame < 15;
+                if (frame == 15) { near = PigInView(game); Xdotool("mousemove_relative 5 0"); }
+                if (frame == 20) onPoint = PigInView(game);
+                return frame < 20;
             });
             Assert.Equal(10f, far.X, 0.01f);
             Assert.Equal(385f, far.Y, 0.01f);
             Assert.Equal(60f, near.X, 0.01f);
             Assert.Equal(385f, near.Y, 0.01f);
+            Assert.Equal(AngryPigGame.PivitPoint, onPoint);
         }
 
         [Fact]
