@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -30,11 +31,16 @@ namespace AngryPig.Tests
             }
         }
 
+        private static readonly List<AngryPigGame> Finished = new List<AngryPigGame>();
+
         private static int Run(AngryPigGame game, Func<int, bool> step)
         {
             int frames = 0;
             game.Components.Add(new Script(game, frame => { frames = frame; return step(frame); }));
             game.Run();
+            // Kept from the collector: the finalizers of a game's window and device call SDL and X
+            // on their own thread while the next game runs.
+            Finished.Add(game);
             return frames;
         }
 
