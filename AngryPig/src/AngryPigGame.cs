@@ -27,7 +27,7 @@ namespace AngryPig
         static AngryPigGame()
         {
             // Launch point in view pixels; every drag, clamp and reset is measured from here.
-            PivitPoint = new Vector2(70f, 385f);
+            PivotPoint = new Vector2(70f, 385f);
         }
 
         public AngryPigGame()
@@ -90,7 +90,7 @@ namespace AngryPig
             // Static, so gravity cannot move it while it waits at the launch point; Update makes
             // it dynamic on release.
             pig.BodyType = BodyType.Static;
-            pig.Position = PivitPoint * ViewToPhysics;
+            pig.Position = PivotPoint * ViewToPhysics;
             pig.Restitution = 0.2f;
             pig.Friction = 0.8f;
             Body ground = BodyFactory.CreateRectangle(world,
@@ -124,7 +124,7 @@ namespace AngryPig
                 pig.BodyType = BodyType.Dynamic;
                 // Offset from pig to launch point in pixels, so pulling left fires right; a pig at
                 // (20,385) gives (50,0) and an impulse of (5,0).
-                Vector2 velocity = PivitPoint - pig.Position *
+                Vector2 velocity = PivotPoint - pig.Position *
                     PhysicsToView;
                 pig.ApplyLinearImpulse(velocity * 0.1f);
             }
@@ -135,7 +135,7 @@ namespace AngryPig
                 || IsOutsideBounds(pig.Position * PhysicsToView)))
                 || Keyboard.GetState().IsKeyDown(Keys.Space))
             {
-                pig.Position = PivitPoint * ViewToPhysics;
+                pig.Position = PivotPoint * ViewToPhysics;
                 pig.BodyType = BodyType.Static;
             }
             mouseStateLastFrame = mouseState;
@@ -171,16 +171,16 @@ namespace AngryPig
 
         private Vector2 ClampPosition(Vector2 position)
         {
-            Vector2 v = PivitPoint - position;
+            Vector2 v = PivotPoint - position;
             // Rescales the offset into the 10 to 60 pixel range: a cursor at (0,385) is 70 away,
             // so scale is 60/70 and the result is (10,385). A zero offset has no direction and
             // stays on the launch point.
             if (v == Vector2.Zero)
-                return PivitPoint;
+                return PivotPoint;
             float scale = MathHelper.Clamp(v.Length(), 10f, 60f) / v.Length();
             v.X *= scale;
             v.Y *= scale;
-            return PivitPoint - v;
+            return PivotPoint - v;
         }
         private bool IsOutsideBounds(Vector2 position)
         {

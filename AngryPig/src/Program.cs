@@ -23,7 +23,7 @@ namespace AngryPig
         internal const float PhysicsToView = 50f;
         internal const float ViewToPhysics = 1f / PhysicsToView;
 
-        internal static readonly Vector2 PivitPoint;
+        internal static readonly Vector2 PivotPoint;
 
         private GraphicsDeviceManager graphics;
         private SpriteBatch spriteBatch;

@@ -72,7 +72,7 @@ namespace AngryPig.Tests
             Assert.Equal(game.level.Birds.Count, game.birds.Count);
             Assert.Equal(game.bricks.Count + game.birds.Count + 2, game.world.BodyList.Count);
             Assert.Equal(BodyType.Static, game.pig.BodyType);
-            Assert.Equal(AngryPigGame.PivitPoint, PigInView(game));
+            Assert.Equal(AngryPigGame.PivotPoint, PigInView(game));
         }
 
         [Fact]
@@ -92,7 +92,7 @@ namespace AngryPig.Tests
             Assert.Equal(385f, far.Y, 0.01f);
             Assert.Equal(60f, near.X, 0.01f);
             Assert.Equal(385f, near.Y, 0.01f);
-            Assert.Equal(AngryPigGame.PivitPoint, onPoint);
+            Assert.Equal(AngryPigGame.PivotPoint, onPoint);
         }
 
         [Fact]
@@ -148,7 +148,7 @@ namespace AngryPig.Tests
                 if (frame == 90)
                 {
                     Xdotool("keyup space");
-                    backAfterSpace = game.pig.BodyType == BodyType.Static && PigInView(game) == AngryPigGame.PivitPoint;
+                    backAfterSpace = game.pig.BodyType == BodyType.Static && PigInView(game) == AngryPigGame.PivotPoint;
                 }
                 return frame < 90;
             });
