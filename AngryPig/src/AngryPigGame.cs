@@ -112,7 +112,7 @@ namespace AngryPig
             {
                 // While the button is held, the pig follows the cursor but stays on a ring 10 to
                 // 60 pixels from the launch point, or on it when the cursor is exactly there.
-                pig.Position = ClampPosition(new Vector2((float)mouseState.X,(float)mouseState.Y)) * ViewToPhysics;
+                pig.Position = ClampPosition(new Vector2(mouseState.X,mouseState.Y)) * ViewToPhysics;
             }
             // Detects the release edge by comparing with last frame's state, which is why
             // mouseStateLastFrame is only updated after these checks.
@@ -120,7 +120,7 @@ namespace AngryPig
                 && mouseStateLastFrame.LeftButton == ButtonState.Pressed
                  && pig.BodyType == BodyType.Static)
             {
-                pig.Position = ClampPosition(new Vector2((float)mouseState.X, (float)mouseState.Y)) * ViewToPhysics;
+                pig.Position = ClampPosition(new Vector2(mouseState.X, mouseState.Y)) * ViewToPhysics;
                 pig.BodyType = BodyType.Dynamic;
                 // Offset from pig to launch point in pixels, so pulling left fires right; a pig at
                 // (20,385) gives (50,0) and an impulse of (5,0).
