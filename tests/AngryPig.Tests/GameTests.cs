@@ -47,6 +47,9 @@ namespace AngryPig.Tests
         private static void Xdotool(string args)
         {
             Process.Start("xdotool", args).WaitForExit();
+            // Frames that catch up on lost time run with no event pump in between, so SDL would
+            // see a press and release in such a run too late: it reads its events now.
+            SDL_PumpEvents();
         }
 
         // Presses the left button on the pig, then moves the pointer to a window point; xdotool's
@@ -159,6 +162,7 @@ namespace AngryPig.Tests
 
         private const string Sdl = "libSDL2-2.0.so.0";
         [DllImport(Sdl)] private static extern int SDL_JoystickAttachVirtual(int type, int axes, int buttons, int hats);
+        [DllImport(Sdl)] private static extern void SDL_PumpEvents();
         [DllImport(Sdl)] private static extern IntPtr SDL_JoystickOpen(int index);
         [DllImport(Sdl)] private static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
 
