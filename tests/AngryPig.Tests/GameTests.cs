@@ -113,8 +113,8 @@ namespace AngryPig.Tests
                 return frame < 6;
             });
             Assert.Equal(6f, momentum.X, 0.01f);
-            // 1/30 s of a 0.1 s frame at 6 / (pi 0.3^2) units/s, 50 px a unit.
-            Assert.Equal(6f / (MathF.PI * 0.09f) * 50f / 30f, flown, 1f);
+            // 1/30 s of a 0.1 s frame at 6 / (pi 0.3^2) units/s, in pixels.
+            Assert.Equal(6f / (MathF.PI * 0.09f) * AngryPigGame.PhysicsToView / 30f, flown, 1f);
         }
 
         [Fact]
